@@ -2998,7 +2998,7 @@ namespace BaseballServer
 		
 		private void setPeriodTags(BLXpScene objScene, string strSrcDesc)
 		{
-			string strInning = Utilities.ThIt(m_inning);
+			string strInning = Utils.NumberTh(m_inning, false);
 			string strInningDesc = strInning + " INNING";
 			
 			if (objScene.Scene.ObjectExistsByName("^INNING"))

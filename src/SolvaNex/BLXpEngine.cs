@@ -18,8 +18,7 @@ namespace SolvaNex
         {
             try
             {
-                Type objType = Type.GetTypeFromCLSID(new Guid("313CF0C8-2F04-4A83-839E-075D70E89FE7"));
-                m_xpEngine = (xpEngine)Activator.CreateInstance(objType);
+                m_xpEngine = new xpEngine();
 
                 m_dctScenes = new Dictionary<string, BLXpScene>();
             }

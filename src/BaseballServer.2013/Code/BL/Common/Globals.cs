@@ -7,6 +7,10 @@ namespace MineRia
 {
   public class Globals
   {
+    public const int CLIENT_TYPE_SCOREBUG = 1;
+    public const int CLIENT_TYPE_STATS = 2;
+    public const int CLIENT_TYPE_BUG = 3;
+
     // Trialmode?
     public static bool EnableLockout = false;
     public static DateTime LockoutDate = new DateTime(2014, 3, 31);
