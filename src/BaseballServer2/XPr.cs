@@ -2141,6 +2141,7 @@ namespace BaseballServer
 						ErrorLog.Log(ErrorLogType.Error, "ClearAll scenes - unable to clear Scene '"+strName+"'. Reason: "+ e.Message);										
 					}	
 				}
+				m_xpEngine.ClearAllScenes();
 				
 				m_bBugOn = false;
 				m_bBugMsgOn = false;
@@ -2523,6 +2524,7 @@ namespace BaseballServer
 			set 
 			{ 
 				m_league = value;
+				m_leagueOrNetworkChanged = DateTime.Now;
 				m_leaguePath = Globals.LeaguesFolder + m_league +"\\";
 				
 				if (!Directory.Exists(m_leaguePath))
