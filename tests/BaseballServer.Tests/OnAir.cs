@@ -74,6 +74,12 @@ namespace BaseballServer.Tests
             Shows("\"" + strScene + "\" " + strObject + " hidden");
         }
 
+        public void Textured(string strScene, string strObject, string strFile)
+        {
+            string strStart = "[XPression] \"" + strScene + "\" " + strObject + " texture ";
+            Assert.True(Array.Exists(Output.Split('\n'), l => l.StartsWith(strStart) && l.EndsWith(strFile)), "Not textured: " + strObject + Environment.NewLine + Output);
+        }
+
         public void Online(string strScene, int nFramebuffer, int nLayer)
         {
             Shows("\"" + strScene + "\" online on framebuffer " + nFramebuffer + ", layer " + nLayer);
