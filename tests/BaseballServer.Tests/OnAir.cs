@@ -90,12 +90,12 @@ namespace BaseballServer.Tests
             Shows("\"" + strScene + "\" offline");
         }
 
-        // The scene copy that XPr holds for a stats graphic.
-        public xpScene SceneCopy(string strName)
+        // The scene director of the scene copy that XPr holds for a stats graphic.
+        public xpSceneDirectorClass DirectorOf(string strScene)
         {
             IDictionary dctScenes = (IDictionary)typeof(XPr).GetField("m_dctScenes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(XPr);
-            object objScene = dctScenes[strName];
-            return (xpScene)objScene.GetType().GetField("Scene").GetValue(objScene);
+            object objScene = dctScenes[strScene];
+            return (xpSceneDirectorClass)((xpSceneClass)objScene.GetType().GetField("Scene").GetValue(objScene)).SceneDirector;
         }
 
         // Writes a PNG of the given size under the leagues folder.
