@@ -110,11 +110,6 @@ namespace BaseballServer.Tests
             return strFile;
         }
 
-        public static ArrayList List(params object[] aItems)
-        {
-            return new ArrayList(aItems);
-        }
-
         public static string LogText()
         {
             string strLog = Utils.SystemDataFolder() + ErrorLog.LogFile;

@@ -10,7 +10,7 @@ namespace BaseballServer.Tests
     {
         private static ArrayList List(params object[] aItems)
         {
-            return OnAir.List(aItems);
+            return new ArrayList(aItems);
         }
 
         [Fact]
