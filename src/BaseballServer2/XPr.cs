@@ -174,7 +174,9 @@ namespace BaseballServer
 					{
 						for (int i=0; i < alsProcesses.Length; i++)
 						{
-							string strProcessName = alsProcesses[i].ProcessName;
+							string strProcessName;
+							try { strProcessName = alsProcesses[i].ProcessName; }
+							catch (InvalidOperationException) { continue; }	// the process ended after the list was taken
 							if (strProcessName.Length > 0)
 							{
 								if ((String.Compare(strProcessName, "XPression", true) == 0)
