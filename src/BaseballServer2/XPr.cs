@@ -269,14 +269,9 @@ namespace BaseballServer
 			}
 				
 			
-			if (Utils.FindClient(strClientID) == null)
-			{
-				Globals.LstClients.Add(new ClientInfo(strClientID, nType));
-			}
-			
 			try
 			{
-				if (bCreateXpEngine)
+				if (bCreateXpEngine || (m_dctScenes == null))
 				{					
 					if (Globals.LoadProject)
 					{						
@@ -366,6 +361,11 @@ namespace BaseballServer
 					Globals.XPr = this;
 				}
 			
+				if (Utils.FindClient(strClientID) == null)
+				{
+					Globals.LstClients.Add(new ClientInfo(strClientID, nType));
+				}
+				
 				m_bClosing = false;
 				return true;
 			}

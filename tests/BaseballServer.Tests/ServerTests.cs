@@ -88,6 +88,17 @@ namespace BaseballServer.Tests
                 // A Stats client goes beside a Scorebug one, and a client may open again
                 Assert.True(xpr.Open(202, Globals.CLIENT_TYPE_STATS, "Stats", ref strErrMsg), strErrMsg);
                 Assert.True(xpr.Open(202, Globals.CLIENT_TYPE_SCOREBUG, "Client", ref strErrMsg), strErrMsg);
+
+                // A project that fails to load leaves no client behind, and the next Open loads it
+                XPr xprRetry = new XPr();
+                Globals.LstClients.Clear();
+                Globals.ProjectFile = OnAir.SampleProject + ".missing";
+                Assert.False(xprRetry.Open(202, Globals.CLIENT_TYPE_STATS, "Retry", ref strErrMsg));
+                Assert.False(xprRetry.IsOpened("Retry"));
+                Globals.ProjectFile = OnAir.SampleProject;
+                Assert.True(xprRetry.Open(202, Globals.CLIENT_TYPE_STATS, "Retry", ref strErrMsg), strErrMsg);
+                xprRetry.CreditsOn("Credits", "A", "B", "C", false);
+                onAir.Online("Credits", 0, 0);
             }
         }
 
