@@ -25,6 +25,7 @@ namespace SolvaNex
             catch (Exception e)
             {
                 ErrorLog.Log(ErrorLogType.Warning, "BLXpEngine - failed to create an xpEngine instance. Reason: " + e.Message);
+                throw;
             }
         }
 
