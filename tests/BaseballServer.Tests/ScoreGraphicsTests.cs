@@ -317,6 +317,7 @@ namespace BaseballServer.Tests
                 Assert.True(scene.SetTagLogo("^LOGO TEAM 1", strFolder));
                 Assert.Equal(BLXpScene.LogoWidthType.Wide, scene.LastTagLogoWidthType);
                 onAir.Textured("Score Bar", "^LOGO TEAM 1", "Team Logo.png");
+                Assert.Equal(strLogo, scene.GetTagLogo("^LOGO TEAM 1"));
 
                 onAir.MakeLogo("Logos/Team Logo.png", 50, 50);
                 Assert.True(scene.SetTagLogo("^LOGO TEAM 2", strLogo));

@@ -1253,7 +1253,7 @@ namespace SolvaNex
             {
                 xpBaseShader xpShader = null;
                 if (xpMat.GetShaderByName("Texture2D", out xpShader))
-                    return xpShader.Name;
+                    return xpShader.FileName;
 
                 MineRia.ErrorLog.Log(MineRia.ErrorLogType.Error, "GetTagLogo - Unable to get the shader for '" + strTagName + "'");
             }
