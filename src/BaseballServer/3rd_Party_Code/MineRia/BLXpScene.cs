@@ -919,6 +919,7 @@ namespace SolvaNex
                                             System.Drawing.Image img = System.Drawing.Image.FromFile(strLogoFilename);
 
                                             double dRatio = (double)img.Width / (double)img.Height;
+                                            img.Dispose();
                                             if (dRatio > 1.25)
                                                 m_eLastTagLogWidthType = LogoWidthType.Wide;
                                             else if (dRatio < 0.75)
