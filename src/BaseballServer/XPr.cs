@@ -42,7 +42,7 @@ namespace BaseballServer
 			{
 				try
 				{
-					if ( !((IxpEngine)engine).GetSceneByName(name, out Scene, true) )
+					if ( !engine.GetSceneByName(name, out Scene, true) )
 					{
 						ErrorLog.Log(ErrorLogType.Error, "Unable to load Scene '"+name+"' from the Xpf project");					
 						Scene = null;
@@ -306,7 +306,7 @@ namespace BaseballServer
 						// Check if the project needs to be added.
 						if (m_bAddProject)
 						{
-							if (!((IxpEngine)m_xpEngine.Engine).AddProject(Globals.ProjectFile, true))
+							if (!m_xpEngine.Engine.AddProject(Globals.ProjectFile, true))
 							{
 								strErrMsg = "Unable to add XPression Project File. Reason: <Unknown>";
 								ErrorLog.Log(ErrorLogType.Error, strErrMsg);
@@ -1313,8 +1313,8 @@ namespace BaseballServer
 
 				if (!bOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 80, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 80, bWait);
 				}
 
 				m_bBattingOrderOn = true;
@@ -1459,7 +1459,7 @@ namespace BaseballServer
 
 				if (!bOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
+					objScene.SetOnline(0, 0, 0, null);
 				}
 																					
 				int nStart = 0;
@@ -1480,7 +1480,7 @@ namespace BaseballServer
 						break;
 				}
 				
-				((IxpSceneDirector) objScene.SceneDirector).PlayRange(nStart, nEnd, bWait);
+				objScene.SceneDirector.PlayRange(nStart, nEnd, bWait);
 
 				m_bFieldingOn = true;
 				m_bBattingOrderOn = false;
@@ -1511,7 +1511,7 @@ namespace BaseballServer
 				
 				if (!bOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
+					objScene.SetOnline(0, 0, 0, null);
 				}
 
 				m_xpEngine.Engine.Lock();
@@ -1529,7 +1529,7 @@ namespace BaseballServer
 
 				if (!bOnline)
 				{
-                    ((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 25, bWait);
+                    objScene.SceneDirector.PlayRange(0, 25, bWait);
 				}
 
 				m_bCreditsOn = true;
@@ -1693,8 +1693,8 @@ namespace BaseballServer
 
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 60, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 60, bWait);
 				}
 			}
 			catch(System.Exception e)
@@ -1764,8 +1764,8 @@ namespace BaseballServer
 
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 30, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 30, bWait);
 				}
 			}
 			catch(System.Exception e)
@@ -1811,8 +1811,8 @@ namespace BaseballServer
 
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 25, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 25, bWait);
 				}
 			}
 			catch(System.Exception e)
@@ -1875,8 +1875,8 @@ namespace BaseballServer
 				
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 30, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 30, bWait);
 				}
 			}
 			catch(System.Exception e)
@@ -1921,8 +1921,8 @@ namespace BaseballServer
 
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 30, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 30, bWait);
 				}
 			}
 			catch(System.Exception e)
@@ -1977,8 +1977,8 @@ namespace BaseballServer
 
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 25, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 25, bWait);
 				}
 			}
 			catch(System.Exception e)
@@ -2079,8 +2079,8 @@ namespace BaseballServer
 
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(0, 0, 0, null);
-					((IxpSceneDirector) objScene.SceneDirector).PlayRange(0, 20, bWait);
+					objScene.SetOnline(0, 0, 0, null);
+					objScene.SceneDirector.PlayRange(0, 20, bWait);
 				}
 			}
 			catch(System.Exception e)
@@ -2128,14 +2128,14 @@ namespace BaseballServer
 			{
 				foreach(KeyValuePair<string, SceneObj> kvp in m_dctScenes)				
 				{
-	                SceneObj objScene = (SceneObj) kvp.Value;
-	                string strName = (string) kvp.Key;
+	                SceneObj objScene = kvp.Value;
+	                string strName = kvp.Key;
 	                
 	                try
 					{
 						if (objScene.Scene.IsOnline)
 						{
-							((IxpScene) objScene.Scene).SetOffline(m_xpTransFade);
+							objScene.Scene.SetOffline(m_xpTransFade);
 						}
 					}
 					catch(System.Exception e)
@@ -3529,7 +3529,7 @@ namespace BaseballServer
 				
 				try
 				{
-					((IxpEngine) m_xpEngine.Engine).GetSceneByName(strSceneName, out objXpScene, true);
+					m_xpEngine.Engine.GetSceneByName(strSceneName, out objXpScene, true);
 					if (objXpScene == null)
 					{
 						strError = "Scene not found";
@@ -3644,12 +3644,12 @@ namespace BaseballServer
 							nEnd = (int) objScene.SceneDirector.Position;
 						}
 						
-						((IxpSceneDirector) objScene.SceneDirector).PlayRange(nStart, nEnd, true);
-						((IxpScene) objScene).SetOffline(null);
+						objScene.SceneDirector.PlayRange(nStart, nEnd, true);
+						objScene.SetOffline(null);
 					}
 					else
 					{
-						((IxpScene) objScene).SetOffline(m_xpTransFade);
+						objScene.SetOffline(m_xpTransFade);
 					}
 				}
 				
@@ -3676,10 +3676,10 @@ namespace BaseballServer
 			{
 				if (!objScene.IsOnline)
 				{
-					((IxpScene) objScene).SetOnline(nStart, 0, 0, null);
+					objScene.SetOnline(nStart, 0, 0, null);
 				}
 				
-				((IxpSceneDirector) objScene.SceneDirector).PlayRange(nStart, nEnd, true);
+				objScene.SceneDirector.PlayRange(nStart, nEnd, true);
 				return(true);
 			}
 			catch(System.Exception e)
@@ -3724,9 +3724,9 @@ namespace BaseballServer
 				xpTextObject objText = (xpTextObject) objBase;
 				if (objText.Text != strValue)
 				{
-					((IxpTextObject) objText).FadeTo(0.0, 1, 0, true);
+					objText.FadeTo(0.0, 1, 0, true);
 					objText.Text = strValue;
-					((IxpTextObject) objText).FadeTo(100.0, 1, 0, false);
+					objText.FadeTo(100.0, 1, 0, false);
 				}
 				return(true);
 			}

@@ -27,7 +27,7 @@ namespace SolvaNex
     public int Position
     {
       get { return (int)m_xpAnim.Position; }
-      set { m_xpAnim.Position = (double)value; }
+      set { m_xpAnim.Position = value; }
     }
 
     public void Stop()
