@@ -1386,49 +1386,49 @@ namespace BaseballServer
 				for (int i=0; i<alsPlayers.Count; i++)
 				{
 					ArrayList alsInfo = (ArrayList) alsPlayers[i];
-					string strAba = (string) alsInfo[0];
+					string strPosAbbr = (string) alsInfo[0];
 					
-					if (strAba=="P")
+					if (strPosAbbr=="P")
 					{
 						strPitcher = (string) alsInfo[2];
 						strPitcherNum = (string) alsInfo[1];
 					}
-					else if (strAba=="C")
+					else if (strPosAbbr=="C")
 					{
 						strCatcher = (string) alsInfo[2];
 						strCatcherNum = (string) alsInfo[1];
 					}
-					else if (strAba=="1B")
+					else if (strPosAbbr=="1B")
 					{
 						strFirst = (string) alsInfo[2];
 						strFirstNum = (string) alsInfo[1];
 					}
-					else if (strAba=="2B")
+					else if (strPosAbbr=="2B")
 					{
 						strSecond = (string) alsInfo[2];
 						strSecondNum = (string) alsInfo[1];
 					}
-					else if (strAba=="3B")
+					else if (strPosAbbr=="3B")
 					{
 						strThird = (string) alsInfo[2];
 						strThirdNum = (string) alsInfo[1];
 					}
-					else if (strAba=="SS")
+					else if (strPosAbbr=="SS")
 					{
 						strShort = (string) alsInfo[2];
 						strShortNum = (string) alsInfo[1];
 					}
-					else if (strAba=="LF")
+					else if (strPosAbbr=="LF")
 					{
 						strLeft = (string) alsInfo[2];
 						strLeftNum = (string) alsInfo[1];
 					}
-					else if (strAba=="CF")
+					else if (strPosAbbr=="CF")
 					{
 						strCenter = (string) alsInfo[2];
 						strCenterNum = (string) alsInfo[1];
 					}
-					else if (strAba=="RF")
+					else if (strPosAbbr=="RF")
 					{
 						strRight = (string) alsInfo[2];
 						strRightNum = (string) alsInfo[1];

@@ -263,7 +263,7 @@ namespace SolvaNex
         #region Private Data
         public enum LogoWidthType { None = 0, Square = 1, Wide = 2, Narrow = 3 };
 
-        private LogoWidthType m_eLastTagLogWidthType = LogoWidthType.None;
+        private LogoWidthType m_eLastTagLogoWidthType = LogoWidthType.None;
 
         List<XpObjInfo> XpObjects;
         bool m_bUseLocalXpObjects;
@@ -828,10 +828,10 @@ namespace SolvaNex
         }
 
         #region Tag - set logo
-        public LogoWidthType LastTagLogoWidthType { get { return m_eLastTagLogWidthType; } }
+        public LogoWidthType LastTagLogoWidthType { get { return m_eLastTagLogoWidthType; } }
         public bool SetTagLogo(string strTagName, string strLogoPath)
         {
-            m_eLastTagLogWidthType = LogoWidthType.None;
+            m_eLastTagLogoWidthType = LogoWidthType.None;
 
             if (strTagName.Length < 1 || strLogoPath.Length < 1) return false;
 
@@ -921,15 +921,15 @@ namespace SolvaNex
                                             double dRatio = (double)img.Width / (double)img.Height;
                                             img.Dispose();
                                             if (dRatio > 1.25)
-                                                m_eLastTagLogWidthType = LogoWidthType.Wide;
+                                                m_eLastTagLogoWidthType = LogoWidthType.Wide;
                                             else if (dRatio < 0.75)
-                                                m_eLastTagLogWidthType = LogoWidthType.Narrow;
+                                                m_eLastTagLogoWidthType = LogoWidthType.Narrow;
                                             else
-                                                m_eLastTagLogWidthType = LogoWidthType.Square;
+                                                m_eLastTagLogoWidthType = LogoWidthType.Square;
                                         }
                                         catch  // default to wide
                                         {
-                                            m_eLastTagLogWidthType = LogoWidthType.Wide;
+                                            m_eLastTagLogoWidthType = LogoWidthType.Wide;
                                         }
 
                                         if (String.Compare(xpShader.FileName, strLogoFilename, true) != 0)
