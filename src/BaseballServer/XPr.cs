@@ -2746,14 +2746,14 @@ namespace BaseballServer
 			strTag = "^" + strTagPrefix + "VIDEO TEAM 1";
 			if (objScene.Scene.ObjectExistsByName(strTag))
 			{
-				bFound = objScene.SetTagLogo(strTag, strVisitorPath);
+				bFound = objScene.SetTagVideo(strTag, strVisitorPath);
 				objScene.SetTagVisible(strTag, bFound);
 			}
 			
 			strTag = "^" + strTagPrefix + "VIDEO TEAM 2";
 			if (objScene.Scene.ObjectExistsByName(strTag))
 			{
-				bFound = objScene.SetTagLogo(strTag, strHomePath);
+				bFound = objScene.SetTagVideo(strTag, strHomePath);
 				objScene.SetTagVisible(strTag, bFound);
 			}
 		}

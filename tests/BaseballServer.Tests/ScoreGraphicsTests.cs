@@ -37,6 +37,7 @@ namespace BaseballServer.Tests
                 XPr xpr = onAir.XPr;
                 onAir.MakeLogo("MLB/Logos/TOR/Team Logo.png", 64, 64);
                 onAir.MakeLogo("MLB/Sponsors/Acme/Sponsor Logo.png", 200, 50);
+                File.WriteAllText(Path.Combine(onAir.LeaguesFolder, "MLB/Logos/TOR/Team Video.mov"), string.Empty);
                 setGame(xpr);
                 xpr.vAtBat = false;
                 xpr.runnerOn2nd = true;
@@ -69,6 +70,7 @@ namespace BaseballServer.Tests
                 onAir.Text("Score Bar", "^TITLE", "Opening Day");
                 onAir.Textured("Score Bar", "^LOGO TEAM 1", "Team Logo.png");
                 onAir.Hidden("Score Bar", "^LOGO TEAM 2");
+                onAir.Textured("Score Bar", "^VIDEO TEAM 1", "Team Video.mov");
                 onAir.Textured("Score Bar", "^LOGO SPONSOR", "Sponsor Logo.png");
                 onAir.Hidden("Score Bar", "^SHOW SPONSOR SQUARE");
                 Assert.False(onAir.Printed("\"Score Bar\" ^SHOW SPONSOR WIDE hidden"));
