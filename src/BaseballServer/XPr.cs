@@ -2558,7 +2558,7 @@ namespace BaseballServer
 				
 				if (m_strLeagueLogoFile.Length > 0)
 				{
-					string strLogoPath = findTeamLogoPath(m_strLeagueLogoFile);
+					string strLogoPath = findLeagueLogoPath(m_strLeagueLogoFile);
 					if (strLogoPath.Length < 1)
 					{
 						ErrorLog.Log(ErrorLogType.Error, "Unable to locate the logo file '"+m_strLeagueLogoFile+"' for '"+m_league+"'.");
@@ -3844,7 +3844,7 @@ namespace BaseballServer
 				// Fall back to the league logo
 				if (strLogoPath.Length < 1)
 				{
-					strLogoPath = findTeamLogoPath(m_strLeagueLogoFile);
+					strLogoPath = findLeagueLogoPath(m_strLeagueLogoFile);
 				}
 				
 				if (strLogoPath.Length > 0)

@@ -251,6 +251,9 @@ namespace BaseballServer.Tests
 
                 onAir.MakeLogo("MLB/Logos/MLB/League Logo.png", 64, 64);
                 onAir.MakeLogo("AL/Logos/AL/League Logo.png", 64, 64);
+                int nLogLength = OnAir.LogText().Length;
+                xpr.leagueLogo = "League Logo";
+                Assert.DoesNotContain("Unable to locate the logo file", OnAir.LogText().Substring(nLogLength));
                 xpr.BugOn();
                 onAir.Textured("Score Bar", "^LOGO LEAGUE", "League Logo.png");
                 xpr.BugOff();
